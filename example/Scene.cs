@@ -72,16 +72,23 @@ public class Scene
         controller.smileGO = Child(passenger, "smile");
         controller.angryGO = movement.angryGO = Child(passenger, "angry icon");
 
-        GameObject angryDetector = controller.angryDetector = Child(passenger, "angryDetector");
-        angryDetector.layer = 8;
-        Collider trigger = angryDetector.AddComponent<Collider>();
+        controller.angryDetector = Detector(passenger, "angryDetector");
+        controller.angryDetector.layer = 8;
+        controller.angryDetector.AddComponent<AngryDetector>().passengerController = controller;
+        controller.sadDetector = Detector(passenger, "sadDetector");
+        controller.sadDetector.AddComponent<SadDetector>().passengerController = controller;
+        return controller;
+    }
+
+    /// <summary>An inactive child with a trigger collider of radius 1.</summary>
+    static GameObject Detector(GameObject parent, string name)
+    {
+        GameObject detector = Child(parent, name);
+        Collider trigger = detector.AddComponent<Collider>();
         trigger.radius = 1;
         trigger.isTrigger = true;
-        angryDetector.AddComponent<AngryDetector>().passengerController = controller;
-        angryDetector.SetActive(false);
-        controller.sadDetector = Child(passenger, "sadDetector");
-        controller.sadDetector.SetActive(false);
-        return controller;
+        detector.SetActive(false);
+        return detector;
     }
 
     static AudioClip Clip(string name) => new AudioClip { name = name };

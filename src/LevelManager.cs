@@ -21,7 +21,6 @@ public class LevelManager : MonoBehaviour
         instance = this;
     }
 
-    // Update is called once per frame
     void Update()
     {
         if (player.playerAlive)

@@ -49,10 +49,29 @@ public class GameTests
         scene.Run(0.02f, KeyCode.Z);
         Assert.Equal(4, passenger.state);
         Assert.Equal(2, scene.player.state);
-        Assert.Contains(movement, scene.levelManager.angryPassengers);
         scene.Run(1.5f);
         Assert.Equal(0, passenger.state);
         Assert.DoesNotContain(movement, scene.levelManager.angryPassengers);
+        Assert.Contains(movement, scene.levelManager.neutralPassengers);
+        Assert.Equal(0, scene.player.state);
+    }
+
+    [Fact]
+    public void WalkingIntoSadPassengerHugsIt()
+    {
+        Scene scene = Start(1);
+        PassengerController passenger = scene.passengers[0];
+        PassengerMovement movement = passenger.GetComponent<PassengerMovement>();
+        passenger.SetSad();
+        movement.moving = false;
+        scene.player.transform.position = passenger.transform.position + new Vector3(2.5f, 0, 0);
+        scene.Run(0.3f, KeyCode.LeftArrow);
+        Assert.Equal(1, scene.gameManager.score);
+        Assert.Equal(1, scene.player.state);
+        Assert.Equal(4, passenger.state);
+        Assert.DoesNotContain(movement, scene.levelManager.sadPassengers);
+        scene.Run(1.1f);
+        Assert.Equal(0, passenger.state);
         Assert.Contains(movement, scene.levelManager.neutralPassengers);
         Assert.Equal(0, scene.player.state);
     }

@@ -36,7 +36,6 @@ public struct Vector3
     public static Vector3 Lerp(Vector3 a, Vector3 b, float t) => a + (b - a) * Math.Clamp(t, 0f, 1f);
 }
 
-/// <summary>Nothing is drawn, so a colour is only a name.</summary>
 public struct Color
 {
     public static Color green, magenta;

@@ -1,5 +1,4 @@
-// Stand-in for the Unity engine (not Unity): keys, logging, materials, sounds and the inspector
-// attributes. Nothing is drawn or played: sounds and logs are written to standard output.
+// Stand-in for the Unity engine (not Unity): keys, logs, materials, sounds (logged) and attributes.
 using System;
 using System.Collections.Generic;
 

@@ -1,5 +1,4 @@
-// Stand-in for the Unity engine (not Unity): objects, components, transforms, and the
-// MonoBehaviour messages, Invoke timers and coroutines. Engine.Frame is what the host calls.
+// Stand-in for the Unity engine (not Unity): objects, messages, timers; the host calls Engine.Frame.
 using System.Collections;
 using System.Collections.Generic;
 using System.Reflection;
@@ -100,10 +99,7 @@ public static class Engine
         Time.time = 0;
     }
 
-    /// <summary>
-    /// One frame: the keys held, Awake then Start for new behaviours of active objects, Update
-    /// for all of them, the Invoke calls and coroutines that are due, then physics.
-    /// </summary>
+    /// <summary>Keys, Awake and Start for new behaviours, Update, due timers, then physics.</summary>
     public static void Frame(float deltaTime, params KeyCode[] held)
     {
         Time.deltaTime = deltaTime;

@@ -1,5 +1,4 @@
-// Stand-in for the Unity engine (not Unity): rigidbodies, sphere colliders and layer masks, with
-// no collisions between bodies.
+// Stand-in for the Unity engine (not Unity): rigidbodies and sphere colliders; bodies never collide.
 using System;
 using System.Collections.Generic;
 
@@ -57,8 +56,23 @@ public static class Physics
         return found.ToArray();
     }
 
+    static HashSet<(Collider trigger, Collider other)> touching = new HashSet<(Collider, Collider)>();
+
+    /// <summary>Moves the bodies, then sends OnTriggerEnter for each overlap new since last step.</summary>
     internal static void Step()
     {
         foreach (Rigidbody body in Engine.Active<Rigidbody>()) body.Step(Time.deltaTime);
+        List<Collider> colliders = new List<Collider>(Engine.Active<Collider>());
+        HashSet<(Collider trigger, Collider other)> now = new HashSet<(Collider, Collider)>();
+        foreach (Collider trigger in colliders.FindAll(c => c.isTrigger))
+        {
+            foreach (Collider other in colliders)
+            {
+                if (other.gameObject == trigger.gameObject || Vector3.Distance(trigger.transform.position, other.transform.position) > trigger.radius + other.radius) continue;
+                now.Add((trigger, other));
+                if (!touching.Contains((trigger, other))) trigger.gameObject.components.ForEach(c => (c as MonoBehaviour)?.SendMessage("OnTriggerEnter", other));
+            }
+        }
+        touching = now;
     }
 }
