@@ -143,7 +143,7 @@ public class PassengerController : MonoBehaviour
             sadDetector.SetActive(false);
             angryDetector.SetActive(true);
             meshRenderer.material = angry;
-        }else if(state == 3)
+        }else if(state == 2)
         {
             sadDetector.SetActive(true);
             meshRenderer.material = sad;

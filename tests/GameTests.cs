@@ -115,6 +115,10 @@ public class GameTests
             Assert.Equal(passenger.state == 1, passenger.angryDetector.activeSelf);
             Assert.Equal(passenger.state == 2, passenger.sadDetector.activeSelf);
         }
+        PassengerController calm = scene.passengers.Find(p => p.state == 0);
+        calm.ChangeState(2);
+        Assert.Equal("sad", calm.meshRenderer.material.name);
+        Assert.True(calm.sadDetector.activeSelf);
     }
 
     [Fact]
