@@ -103,7 +103,8 @@ public class Scene
     /// <summary>Runs frames for that many seconds with the keys held.</summary>
     public void Run(float seconds, params KeyCode[] keys)
     {
-        for (int i = 0; i < Math.Max(1, Math.Round(seconds / FrameTime)); i++) Engine.Frame(FrameTime, keys);
+        int frames = Math.Max(1, (int)Math.Round(seconds / FrameTime));
+        for (int i = 0; i < frames; i++) Engine.Frame(FrameTime, keys);
     }
 
     public void Print()
