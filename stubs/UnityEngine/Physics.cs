@@ -32,6 +32,8 @@ public class Collider : Component
 {
     public float radius = 0.5f;
     public bool isTrigger;
+
+    internal bool Touches(Vector3 centre, float otherRadius) => Vector3.Distance(centre, transform.position) <= radius + otherRadius;
 }
 
 public struct LayerMask
@@ -51,7 +53,7 @@ public static class Physics
         foreach (Collider collider in Engine.Active<Collider>())
         {
             if ((layerMask & (1 << collider.gameObject.layer)) == 0) continue;
-            if (Vector3.Distance(position, collider.transform.position) <= radius + collider.radius) found.Add(collider);
+            if (collider.Touches(position, radius)) found.Add(collider);
         }
         return found.ToArray();
     }
@@ -68,7 +70,7 @@ public static class Physics
         {
             foreach (Collider other in colliders)
             {
-                if (other.gameObject == trigger.gameObject || Vector3.Distance(trigger.transform.position, other.transform.position) > trigger.radius + other.radius) continue;
+                if (other.gameObject == trigger.gameObject || !other.Touches(trigger.transform.position, trigger.radius)) continue;
                 now.Add((trigger, other));
                 if (!touching.Contains((trigger, other))) trigger.gameObject.components.ForEach(c => (c as MonoBehaviour)?.SendMessage("OnTriggerEnter", other));
             }
