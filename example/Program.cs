@@ -2,8 +2,6 @@ using System;
 using System.Globalization;
 using UnityEngine;
 
-// Each line of standard input is "SECONDS [KEY...]": the keys (KeyCode names) are held for that
-// many seconds of frames, then the scene is printed. The first argument is the passenger count.
 Scene scene = Scene.Build(args.Length > 0 ? int.Parse(args[0]) : 4);
 scene.Print();
 string line;

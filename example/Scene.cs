@@ -80,7 +80,6 @@ public class Scene
         return controller;
     }
 
-    /// <summary>An inactive child with a trigger collider of radius 1.</summary>
     static GameObject Detector(GameObject parent, string name)
     {
         GameObject detector = Child(parent, name);
@@ -100,7 +99,6 @@ public class Scene
         return child;
     }
 
-    /// <summary>Runs frames for that many seconds with the keys held.</summary>
     public void Run(float seconds, params KeyCode[] keys)
     {
         int frames = Math.Max(1, (int)Math.Round(seconds / FrameTime));
