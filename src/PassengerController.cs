@@ -107,6 +107,7 @@ public class PassengerController : MonoBehaviour
         }
         state = 1;
         if (LevelManager.instance.neutralPassengers.Contains(passengerMovement)) LevelManager.instance.neutralPassengers.Remove(passengerMovement);
+        if (LevelManager.instance.sadPassengers.Contains(passengerMovement)) LevelManager.instance.sadPassengers.Remove(passengerMovement);
         if (!LevelManager.instance.angryPassengers.Contains(passengerMovement)) LevelManager.instance.angryPassengers.Add(passengerMovement);
 
         sadDetector.SetActive(false);

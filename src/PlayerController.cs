@@ -138,10 +138,10 @@ public class PlayerController : MonoBehaviour
     }
     public void Apologize()
     {
-        state = 1;
+        state = 2;
         rb.drag = 20f;
         rb.velocity = Vector3.zero;
-        StartCoroutine(HugCoroutine());
+        StartCoroutine(ApologizeCoroutine());
     }
 
     /// <summary>

@@ -54,6 +54,9 @@ public class GameTests
         Assert.DoesNotContain(movement, scene.levelManager.angryPassengers);
         Assert.Contains(movement, scene.levelManager.neutralPassengers);
         Assert.Equal(0, scene.player.state);
+        scene.player.Apologize();
+        scene.Run(0.02f);
+        Assert.Equal(2, scene.player.state);
     }
 
     [Fact]
@@ -119,6 +122,9 @@ public class GameTests
         calm.ChangeState(2);
         Assert.Equal("sad", calm.meshRenderer.material.name);
         Assert.True(calm.sadDetector.activeSelf);
+        calm.SetSad();
+        calm.SetAngry();
+        Assert.DoesNotContain(calm.GetComponent<PassengerMovement>(), level.sadPassengers);
     }
 
     [Fact]
