@@ -48,10 +48,10 @@ public class PassengerController : MonoBehaviour
     }
     /// <summary>
     /// Leaves the sad list at once but joins the neutral list only when SetNeutral fires after
-    /// hughTime. Until then state is 4, which no check here counts as angry or sad. happy clears on
+    /// hugTime. Until then state is 4, which no check here counts as angry or sad. happy clears on
     /// its own happinesTime timer.
     /// </summary>
-    public void GettingHug(float hughTime)
+    public void GettingHug(float hugTime)
     {
         if (LevelManager.instance.sadPassengers.Contains(passengerMovement)) LevelManager.instance.sadPassengers.Remove(passengerMovement);
 
@@ -60,7 +60,7 @@ public class PassengerController : MonoBehaviour
         happy = true;
         Invoke("HappyEnd", happinesTime);
         sadDetector.SetActive(false);
-        Invoke("SetNeutral", hughTime);
+        Invoke("SetNeutral", hugTime);
     }
 
     /// <summary>
